@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Bullet : MonoBehaviour {
+
+	LifeNumber life;
+
+	// Use this for initialization
+	void Start () {
+		life = FindObjectOfType<LifeNumber>();
+	}
+	
+	void OnCollisionEnter2D(Collision2D collison) {
+		if(collison.gameObject.name == "Motu"){
+			life.ReduceLife();
+			PlayerPrefsManager.AddAttemptNum();
+			Destroy(gameObject);
+		}
+		else{
+			// Hitting anything other than a Shooter removes the bullet, so it survives leaving its
+			// own turret.
+			if(!collison.gameObject.GetComponent<Shooter>()){
+				Destroy(gameObject);
+			}
+		}
+	}
+	
+	void OnTriggerEnter2D(Collider2D trigger) {
+		if(trigger.gameObject.name == "Shooter"){
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no code, so attaching it adds no behaviour.
+/// </summary>
+public class HeartAni : MonoBehaviour {
+
+}
