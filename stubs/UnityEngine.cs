@@ -387,9 +387,10 @@ namespace UnityEngine {
 			return parameters.TryGetValue(name, out bool value) && value;
 		}
 
-		// With no state machine to consume it, a trigger stays set.
+		// With no state machine to consume it, a trigger stays set; it prints in place of the screen.
 		public void SetTrigger(string name){
 			parameters[name] = true;
+			Console.WriteLine("animation: " + name);
 		}
 	}
 

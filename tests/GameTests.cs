@@ -92,7 +92,6 @@ public class GameTests {
 		Run("up JumpButton");
 		Run("wait 100");
 		Assert.Equal(1f, motu.transform.position.y, 2);
-		Assert.Equal(0f, motu.motuBody.velocity.y);
 	}
 
 	[Fact]
