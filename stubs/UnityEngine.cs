@@ -51,7 +51,7 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T>(){
-			return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+			return Engine.Active<T>().FirstOrDefault();
 		}
 	}
 
@@ -301,12 +301,12 @@ namespace UnityEngine {
 		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
 		static List<Collider2D> Live(){
-			return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+			return Engine.Active<Collider2D>().Where(c => c.enabled).ToList();
 		}
 
 		// How far the two overlap along each axis; negative where they are apart.
-		static Vector2 Overlap(Collider2D a, Collider2D b){
-			Vector2 apart = (Vector2)a.transform.position - (Vector2)b.transform.position;
+		static Vector2 Overlap(Collider2D a, Collider2D b, out Vector2 apart){
+			apart = (Vector2)a.transform.position - (Vector2)b.transform.position;
 			return new Vector2(a.half.x + b.half.x - Math.Abs(apart.x), a.half.y + b.half.y - Math.Abs(apart.y));
 		}
 
@@ -320,13 +320,12 @@ namespace UnityEngine {
 			float dt = Time.deltaTime;
 			List<Collider2D> colliders = Live();
 			List<Collider2D> walls = colliders.Where(c => !c.isTrigger && c.body == null).ToList();
-			foreach(Rigidbody2D body in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList()){
+			foreach(Rigidbody2D body in Engine.Active<Rigidbody2D>().ToList()){
 				body.velocity.y -= Gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				foreach(Collider2D mine in colliders.Where(c => !c.isTrigger && c.body == body)){
 					foreach(Collider2D wall in walls){
-						Vector2 overlap = Overlap(mine, wall);
-						Vector2 apart = (Vector2)mine.transform.position - (Vector2)wall.transform.position;
+						Vector2 overlap = Overlap(mine, wall, out Vector2 apart);
 						if(overlap.x <= 0 || overlap.y <= 0){
 							continue;
 						}
@@ -352,7 +351,7 @@ namespace UnityEngine {
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for(int i = 0; i < colliders.Count; i++){
 				for(int j = i + 1; j < colliders.Count; j++){
-					Vector2 overlap = Overlap(colliders[i], colliders[j]);
+					Vector2 overlap = Overlap(colliders[i], colliders[j], out _);
 					if(colliders[i].body != colliders[j].body && overlap.x > -Touching && overlap.y > -Touching){
 						now.Add((colliders[i], colliders[j]));
 					}
@@ -457,6 +456,10 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> doomed = new List<GameObject>();
+
+		internal static IEnumerable<T> Active<T>(){
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
+		}
 
 		static bool Live(MonoBehaviour b){
 			return b.enabled && b.gameObject.activeInHierarchy && !b.gameObject.destroyed;
