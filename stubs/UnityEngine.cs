@@ -487,21 +487,23 @@ namespace UnityEngine {
 				b.started = true;
 				Call(b, "Start");
 			}
+			// What a phase creates starts next frame, so one list serves the rest of this one.
+			List<MonoBehaviour> running = Behaviours();
 			Time.time += Time.deltaTime;
 			if(Time.timeScale != 0){
-				foreach(MonoBehaviour b in Behaviours()){
+				foreach(MonoBehaviour b in running){
 					Call(b, "FixedUpdate");
 				}
 				Physics2D.Step();
 			}
-			foreach(MonoBehaviour b in Behaviours()){
+			foreach(MonoBehaviour b in running){
 				foreach(MonoBehaviour.Invoke due in b.invokes.Where(i => i.due <= Time.time).ToList()){
 					due.due += due.rate;
 					Call(b, due.method);
 				}
 			}
 			input?.Invoke();
-			foreach(MonoBehaviour b in Behaviours()){
+			foreach(MonoBehaviour b in running){
 				Call(b, "Update");
 			}
 
