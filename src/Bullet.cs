@@ -12,7 +12,6 @@ public class Bullet : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D collison) {
 		if(collison.gameObject.name == "Motu"){
 			life.ReduceLife();
-			PlayerPrefsManager.AddAttemptNum();
 			Destroy(gameObject);
 		}
 		else{

@@ -47,6 +47,7 @@ public class LifeNumber : MonoBehaviour {
 			life.text = lifeNumber.ToString();
 		}
 		else{
+			life.text = lifeNumber.ToString();
 			// With no lives left, the respawn at 40 ticks runs before the usual one at 50 and also
 			// sets motoDead.
 			if (numIncremental >= 40){
