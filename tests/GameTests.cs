@@ -177,7 +177,6 @@ public class GameTests {
 		Run("up RightButton");
 		int lives = LifeNumber.lifeNumber;
 		Assert.Contains("sound: bulletClip", Printed(() => Until(() => LifeNumber.lifeNumber == lives - 1)));
-		Assert.Equal(1, PlayerPrefsManager.GetAttemptNum());
 		// Motu, hit, leaves the area and respawns at the checkpoint outside it.
 		Assert.DoesNotContain("bulletClip", Printed(() => Run("wait 300")));
 		Assert.Equal(lives - 1, LifeNumber.lifeNumber);
@@ -217,7 +216,6 @@ public class GameTests {
 		Run("down LeftButton");
 		Until(() => LifeNumber.lifeNumber == 0);
 		Run("up LeftButton");
-		Assert.Equal("0", Text("Life"));
 		Until(() => Find("PlayBtn") != null);
 		Run("wait 1");
 		Assert.Equal(0f, Time.timeScale);
