@@ -85,7 +85,7 @@ public class LifeNumber : MonoBehaviour {
 
 	public int ReduceLife(){
 		PlayerPrefsManager.AddAttemptNum();
-		Explode death = Instantiate(explode, motu.transform.position, Quaternion.identity) as Explode;
+		Instantiate(explode, motu.transform.position, Quaternion.identity);
 		playDeadAni = true;
 		musicPlayer.OutSound(audio);
 		motu.SetActive(false);

@@ -7,7 +7,7 @@ public class Shooter : MonoBehaviour {
 	public Vector2 bulletVelocity;
 
 	public void SpawnBullet(){
-		Bullet shot = Instantiate(bullet, transform.position, Quaternion.identity) as Bullet;
+		Bullet shot = Instantiate(bullet, transform.position, Quaternion.identity);
 		shot.GetComponent<Rigidbody2D>().velocity = bulletVelocity;
 	}
 }
