@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Coins : MonoBehaviour {
 
-	private Animator heartAni;
+	private Animator coinAni;
 	private CircleCollider2D circle2d;
 	private bool animPlaying;
 	private int AnimTimer;
@@ -11,7 +11,7 @@ public class Coins : MonoBehaviour {
 
 	void Start () {
 		circle2d = GetComponent<CircleCollider2D>();
-		heartAni = GetComponent<Animator>();
+		coinAni = GetComponent<Animator>();
 		musicPlayer = FindObjectOfType<MusicPlayer>();
 		audio = GetComponent<AudioSource>();
 	}
@@ -34,7 +34,7 @@ public class Coins : MonoBehaviour {
 			PlayerPrefsManager.SetCoins(1);
 			// The collider is turned off at once so that one touch adds only one coin.
 			circle2d.enabled = false;
-			heartAni.SetTrigger ("jump");
+			coinAni.SetTrigger ("jump");
 			musicPlayer.CoinSound(audio);
 			animPlaying = true;
 		}
