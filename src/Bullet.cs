@@ -9,15 +9,15 @@ public class Bullet : MonoBehaviour {
 		life = FindObjectOfType<LifeNumber>();
 	}
 	
-	void OnCollisionEnter2D(Collision2D collison) {
-		if(collison.gameObject.name == "Motu"){
+	void OnCollisionEnter2D(Collision2D collision) {
+		if(collision.gameObject.name == "Motu"){
 			life.ReduceLife();
 			Destroy(gameObject);
 		}
 		else{
 			// Hitting anything other than a Shooter removes the bullet, so it survives leaving its
 			// own turret.
-			if(!collison.gameObject.GetComponent<Shooter>()){
+			if(!collision.gameObject.GetComponent<Shooter>()){
 				Destroy(gameObject);
 			}
 		}
