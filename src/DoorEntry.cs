@@ -10,7 +10,7 @@ public class DoorEntry : MonoBehaviour {
 			int sceneNumber = LevelManger.GetSceneNumber();
 
 			// If either check passes, both the next scene number and the next zone are unlocked.
-			if(LevelManger.IsZoneAvail() || LevelManger.IsLevelAvailL()){
+			if(LevelManger.IsZoneAvail() || LevelManger.IsLevelAvail()){
 				PlayerPrefsManager.UnlockLevel(sceneNumber + 1);
 				PlayerPrefsManager.UnlockZone(LevelManger.GetCurrentZoneNum() + 1);
 			}

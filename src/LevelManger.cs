@@ -25,7 +25,7 @@ public class LevelManger {
 		return (GetSceneNumber() - 1) / LEVELS_PER_ZONE + 1;
 	}
 
-	public static bool IsLevelAvailL(){
+	public static bool IsLevelAvail(){
 		return GetSceneNumber() + 1 < SceneManager.sceneCountInBuildSettings;
 	}
 
