@@ -28,14 +28,14 @@ public class ButtonManger : MonoBehaviour, IPointerClickHandler {
 	void Update () {
 		// Each action waits 40 frames after the click so the popExit animation can play out.
 		if(AnimTimer >= 40 && isPlayBtn){
-			Rest();
+			ResetLevel();
 			LifeNumber.lifeNumber = LifeNumber.lifeNumberFixed;
 			AdManager.Instance.ShowInterstitial();
 			musicPlayer.StopMusic();
 			LevelManger.LoadCurrentScene();
 		}
 		else if(AnimTimer >= 40 && isMenuBtn){
-			Rest();
+			ResetLevel();
 			LifeNumber.lifeNumber = LifeNumber.lifeNumberFixed;
 			AdManager.Instance.ShowInterstitial();
 			LevelManger.LoadLevel("Start");
@@ -66,7 +66,7 @@ public class ButtonManger : MonoBehaviour, IPointerClickHandler {
 	/// Clears the attempt count, the checkpoint and the dead flag so a reload starts the level
 	/// fresh.
 	/// </summary>
-	void Rest(){
+	void ResetLevel(){
 		PlayerPrefsManager.SetAttemptNum(0);
 		CheckPoint.checkPointLocation = Vector3.zero;
 		LifeNumber.motoDead = false;
