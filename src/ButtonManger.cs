@@ -48,10 +48,10 @@ public class ButtonManger : MonoBehaviour, IPointerClickHandler {
 			AdManager.Instance.ShowInterstitial();
 			LevelManger.LoadLevelNum(LevelManger.GetSceneNumber() + 1);
 		}else if(AnimTimer >= 40 && isResumeAgainBtn){
-			// A continue costs 10 coins, gives back one life and clears motoDead before the pop-up
+			// A continue costs 10 coins, gives back one life and clears motuDead before the pop-up
 			// hides.
 			LifeNumber.lifeNumber = 1;
-			LifeNumber.motoDead = false;
+			LifeNumber.motuDead = false;
 			PlayerPrefsManager.RemoveCoins(10);
 			losePopUp.EnableAll();
 		}else if(AnimTimer >= 40 && isResumeBtn){
@@ -69,7 +69,7 @@ public class ButtonManger : MonoBehaviour, IPointerClickHandler {
 	void ResetLevel(){
 		PlayerPrefsManager.SetAttemptNum(0);
 		CheckPoint.checkPointLocation = Vector3.zero;
-		LifeNumber.motoDead = false;
+		LifeNumber.motuDead = false;
 	}
 
 	public void OnPointerClick(PointerEventData eventData) {

@@ -11,7 +11,7 @@ public class LifeNumber : MonoBehaviour {
 	public static int lifeNumberFixed = 3;
 
 	[HideInInspector]
-	public static bool motoDead;
+	public static bool motuDead;
 
 	private GameObject motu;
 
@@ -49,10 +49,10 @@ public class LifeNumber : MonoBehaviour {
 		else{
 			life.text = lifeNumber.ToString();
 			// With no lives left, the respawn at 40 ticks runs before the usual one at 50 and also
-			// sets motoDead.
+			// sets motuDead.
 			if (numIncremental >= 40){
 				SendToCheckPoint();
-				motoDead = true;
+				motuDead = true;
 			} 
 		}
 

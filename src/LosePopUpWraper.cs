@@ -20,7 +20,7 @@ public class LosePopUpWraper : MonoBehaviour {
 	}
 
 	void Update () {
-		if(LifeNumber.motoDead){
+		if(LifeNumber.motuDead){
 			ShowPopUp(losePopUp);
 		}
 		else if(door.isLevelComplete){

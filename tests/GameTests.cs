@@ -22,7 +22,7 @@ public class GameTests {
 	static Motu Load(string scene){
 		PlayerPrefs.DeleteAll();
 		CheckPoint.checkPointLocation = Vector3.zero;
-		LifeNumber.motoDead = LifeNumber.playDeadAni = false;
+		LifeNumber.motuDead = LifeNumber.playDeadAni = false;
 		Time.timeScale = 1;
 		SceneManager.buildList = Scenes;
 		SceneManager.LoadScene(scene);
